@@ -1,0 +1,72 @@
+using QuateVio.Areas.Property.Data.ShoppingCart;
+using QuateVio.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+
+namespace QuateVio.Areas.User.Data
+{
+    public class OrderDAL : IOrder
+    {
+        readonly ApplicationDbContext _dbContext = new ApplicationDbContext();
+        public Order GetOrder(string userId, string orderId)
+        {
+            var orders = GetOrdersList(userId);
+            var ord = orders.Where(o => o.OrderId == orderId).FirstOrDefault();
+            return ord;
+        }
+
+        public List<OrderDetail> GetOrderDetailList(string orderId, string userId)
+        {
+            var orders = GetOrdersList(userId);
+            if (orders.Any(o => o.OrderId == orderId))
+            {
+                var items = _dbContext.OrderDetails.Where(o => o.OrderId == orderId).ToList();
+                return items;
+            }
+            return null;
+            
+        }
+
+        public List<Order> GetOrdersList(string userId)
+        {
+            var x = _dbContext.Orders.Where(o => o.UserId == userId).OrderByDescending(o => o.OrderDate).ToList();
+            return x;
+        }
+
+        public bool NewOrder(Order order)
+        {
+            try
+            {
+                _dbContext.Orders.Add(order);
+                _dbContext.SaveChanges();
+                return true;
+            }
+            catch (Exception)
+            {
+
+                return false;
+            }
+           
+        }
+
+        public bool NewOrderItems(List<OrderDetail> orderItems)
+        {
+            try
+            {
+                foreach (var item in orderItems)
+                {
+                    _dbContext.OrderDetails.Add(item);
+                }
+                _dbContext.SaveChanges();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+    
+}

@@ -1,0 +1,8 @@
+using System.Web;
+
+namespace QuateVio.Areas.User.Data
+{
+    public class UnitDAL
+    {
+    }
+}

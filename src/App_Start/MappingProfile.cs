@@ -1,0 +1,17 @@
+using AutoMapper;
+using QuateVio.Areas.Property.Data.Products;
+using QuateVio.Areas.User.Dto;
+
+namespace QuateVio.App_Start
+{
+    public class MappingProfile
+    {
+        public MappingProfile()
+        {
+            var config = new MapperConfiguration(cfg => {
+                cfg.CreateMap<Product,ProductDto>();
+                cfg.CreateMap<Brand,BrandDto>();
+            });
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using QuateVio.Areas.User.Data;
+using QuateVio.Areas.User.Dto;
+using QuateVio.Areas.User.Services;
+using QuateVio.Areas.User.ViewModel;
+
+namespace QuateVio.Areas.User.Controllers
+{
+    public class CategoriesController : Controller
+    {
+        private readonly UserCategoryService _service;
+
+        public CategoriesController()
+        {
+            _service = new UserCategoryService(new CategoryDAL());
+        }
+
+        // GET
+        public ActionResult Index()
+        {
+            ViewBag.categoryList = _service.GetCategoriesList();
+            return View();
+        }
+
+        public ActionResult GetProducts(string id)
+        {
+            List<ProductDto> productsList =
+                _service.GetProductsForCategory(id);
+            List<UserProductViewModel> productList = new List<UserProductViewModel>();
+            foreach (ProductDto product in productsList)
+            {
+                var productViewModel = new UserProductViewModel()
+                {
+                    Product = product,
+                    Variation = product.ProductVariations.Take(1).FirstOrDefault()
+                };
+
+                if (productViewModel.Variation != null)
+                {
+                    productList.Add(productViewModel);
+                }
+            }
+            ViewBag.products = productList;
+            return View();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using QuateVio.Areas.User.Data;
+using System.Web;
+
+namespace QuateVio.Areas.User.Services
+{
+    public class UserProductImageService
+    {
+    }
+}

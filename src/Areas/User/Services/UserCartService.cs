@@ -9,10 +9,10 @@ namespace QuateVio.Areas.User.Services
 {
     public class UserCartService
     {
-        private readonly ICart _cart;
+        private readonly Data.ICart _cart;
         private readonly MapperConfiguration _config;
 
-        public UserCartService(ICart cart)
+        public UserCartService(Data.ICart cart)
         {
             _cart = cart;
 

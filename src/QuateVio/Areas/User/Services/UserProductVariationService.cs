@@ -8,9 +8,9 @@ namespace QuateVio.Areas.User.Services
 {
     public class UserProductVariationService
     {
-        private readonly Data.IProductVariation _productVariation;
+        private readonly IProductVariation _productVariation;
         private readonly MapperConfiguration _config;
-        public UserProductVariationService(Data.IProductVariation productVariation)
+        public UserProductVariationService(IProductVariation productVariation)
         {
             _productVariation = productVariation;
             _config = new MapperConfiguration(cfg =>

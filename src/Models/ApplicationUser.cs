@@ -1,0 +1,7 @@
+namespace QuateVio.Models
+{
+    public class ApplicationUser
+    {
+        public string Id { get; set; }
+    }
+}

@@ -32,7 +32,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         //
         // GET: /Products/Details/5
 
-        public ActionResult Details(int id)
+        public ActionResult Details(string id)
         {
             return View();
         }

@@ -26,19 +26,19 @@ namespace QuateVio.Areas.Property.Data.ShoppingCart
         public ICollection<OrderDetail> OrderDetails { get; set; }
 
         [DataTypeAttribute(DataType.Date)]
-        [DisplayFormat(ApplyFormatInEditMode = true, DataFormatString = "{0:DD/MM/YYYY}")]
+        [DisplayFormat(ApplyFormatInEditMode = true, DataFormatString = "{0:dd/MM/yyyy}")]
         public DateTime? OrderDate { get; set; }
 
         [DataTypeAttribute(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:DD/MM/YYYY}")]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}")]
         public DateTime? ShippedDate { get; set; }
 
         [DataTypeAttribute(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:DD/MM/YYYY}")]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}")]
         public DateTime? OutForDeliveryDate { get; set; }
 
         [DataTypeAttribute(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{0:DD/MM/YYYY}")]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}")]
         public DateTime? DeliveredDate { get; set; }
 
         public decimal TotalOrderPrice { get; set; }
@@ -46,7 +46,7 @@ namespace QuateVio.Areas.Property.Data.ShoppingCart
         [StringLength(128)]
         public string Name { get; set; }
 
-        [RegularExpression("^([0-9]{10})$", ErrorMessage = "Invalid Mobile Number.")]
+        [RegularExpression("^([0-9]{8,11})$", ErrorMessage = "Invalid Mobile Number.")]
         [Display(Name = "Mobile Number")]
         public string MobileNumber { get; set; }
 

@@ -19,7 +19,7 @@ namespace QuateVio.Areas.Property.Data.ShoppingCart
         public string Name { get; set; }
 
         [Required]
-        [RegularExpression("^([0-9]{10})$", ErrorMessage = "Invalid Mobile Number.")]
+        [RegularExpression("^([0-9]{8,11})$", ErrorMessage = "Invalid Mobile Number.")]
         [Display(Name = "Mobile Number")]
         public string MobileNumber { get; set; }
 

@@ -73,7 +73,7 @@ namespace QuateVio.Areas.User.Controllers
                          where p.BrandName.ToLowerInvariant().Contains(Prefix)
                          select p.BrandName).ToList();
             var Category = (from p in UPDto
-                            where p.CategoryName.ToLowerInvariant().Contains(Prefix)
+                            where (p.CategoryName ?? "").ToLowerInvariant().Contains(Prefix)
                             select p.CategoryName).ToList();
             var FinalList = new System.Collections.Generic.List<string> ();
             FinalList.AddRange(Product);
@@ -90,7 +90,7 @@ namespace QuateVio.Areas.User.Controllers
             var UPDto = _productService.GetProductsList();
             var Products = UPDto.Where(Products => Products.ProductName.ToLowerInvariant().Contains(Prefix.ToLowerInvariant()) ||
               Products.BrandName.ToLowerInvariant().Contains(Prefix.ToLowerInvariant()) ||
-              Products.CategoryName.ToLowerInvariant().Contains(Prefix.ToLowerInvariant())).ToList();
+              (Products.CategoryName ?? "").ToLowerInvariant().Contains(Prefix.ToLowerInvariant())).ToList();
             TempData["products"] = Products;
             
             return RedirectToAction("Index", "Products");

@@ -99,9 +99,10 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 				if(ModelState.IsValid) {
 					ProductImage image = _dbContext.ProductImages.Where(i => i.Id == id).FirstOrDefault();
 					if(image != null) {
+						string productId = image.ProductId;
 						_dbContext.ProductImages.Remove(image);
 						_dbContext.SaveChanges();
-						var list = _dbContext.ProductImages.Where(i => i.ProductId == image.ProductId).ToList();
+						var list = _dbContext.ProductImages.Where(i => i.ProductId == productId).ToList();
 						return PartialView("ImageList_Partial", list);
 					} else {
 						return new HttpStatusCodeResult(HttpStatusCode.BadRequest, "Image does not exist");

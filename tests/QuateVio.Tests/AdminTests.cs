@@ -13,11 +13,6 @@ namespace QuateVio.Tests
 {
     public class AdminTests : SiteTest
     {
-        T Admin<T>(T controller) where T : Controller
-        {
-            return As(controller, "ann", "Admin");
-        }
-
         Order AddOrder(string id, string status, int daysAgo = 0)
         {
             var order = Db.Orders.Add(new Order { OrderId = id, UserId = "rita", status = status, OrderDate = DateTime.Now.AddDays(-daysAgo), TotalOrderPrice = 10 });

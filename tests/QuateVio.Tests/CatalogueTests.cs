@@ -11,11 +11,6 @@ namespace QuateVio.Tests
 {
     public class CatalogueTests : SiteTest
     {
-        T Admin<T>(T controller) where T : Controller
-        {
-            return As(controller, "ann", "Admin");
-        }
-
         static string Error(ModelStateDictionary modelState, string key)
         {
             return modelState.ContainsKey(key) ? modelState[key].Errors.Single().ErrorMessage : null;

@@ -51,6 +51,11 @@ namespace QuateVio.Tests
             return controller;
         }
 
+        protected T Admin<T>(T controller) where T : Controller
+        {
+            return As(controller, "ann", "Admin");
+        }
+
         // binds and validates form fields as MVC's model binder does for an action's parameter
         protected static T Bind<T>(Controller controller, string form)
         {

@@ -6,9 +6,11 @@ namespace QuateVio.App_Start
 {
     public class MappingProfile
     {
+        public MapperConfiguration Config { get; }
+
         public MappingProfile()
         {
-            var config = new MapperConfiguration(cfg => {
+            Config = new MapperConfiguration(cfg => {
                 cfg.CreateMap<Product,ProductDto>();
                 cfg.CreateMap<Brand,BrandDto>();
             });

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using QuateVio.Areas.User.Controllers;
+using QuateVio.Areas.User.Data;
 using QuateVio.Areas.User.Dto.ShoppingCart;
+using QuateVio.Areas.User.Services;
 using Xunit;
 
 namespace QuateVio.Tests
@@ -124,6 +126,19 @@ namespace QuateVio.Tests
             Assert.Equal("98765432", order.MobileNumber);
             Assert.Equal(new[] { 15f, 40f }, order.OrderDetails.OrderBy(d => d.BuyingPrice).Select(d => d.BuyingPrice));
             Assert.Equal("Error", ((ViewResult)As(new PaymentsController(), "walt", "WholeSaleUser").SelectAddress(address)).ViewName);
+        }
+
+        [Fact]
+        public void AnOrderThatCannotBeWrittenWholeIsNotPlaced()
+        {
+            var address = new UserAddressService(new AddressDAL()).GetUserAddress(AddAddress("rita"), "rita");
+            var line = new CartItemDto { ProductId = "PRD-Shirt", ProductVariationId = shirt, Quantity = 1, Price = 20, Product = new CartProductDto() };
+            // no user: the order itself is refused
+            Assert.False(new UserOrderService(new OrderDAL()).NewOrder(null, address, new List<CartItemDto> { line }, 24));
+            // the shoe's variation is not the shirt's: its line can't be written, and the order goes with it
+            line.ProductVariationId = shoe;
+            Assert.False(new UserOrderService(new OrderDAL()).NewOrder("rita", address, new List<CartItemDto> { line }, 24));
+            Assert.Empty(Db.Orders);
         }
 
         [Fact]

@@ -75,6 +75,14 @@ namespace QuateVio.Tests
         }
 
         [Theory]
+        [InlineData("PRD-Draft")]
+        [InlineData("PRD-Unknown")]
+        public void DetailsOfAProductWithoutAVariationGiveTheErrorPage(string id)
+        {
+            Assert.Equal("Error", ((ViewResult)As(new ProductsController()).Details(id)).ViewName);
+        }
+
+        [Theory]
         [InlineData("oxford", "Oxford Shirt")]
         [InlineData("ACME", "Linen Shirt")]
         [InlineData("shoe", "Runner")]

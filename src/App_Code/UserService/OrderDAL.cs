@@ -67,6 +67,20 @@ namespace QuateVio.Areas.User.Data
                 return false;
             }
         }
+
+        public bool DeleteOrder(Order order)
+        {
+            try
+            {
+                _dbContext.Orders.Remove(order);
+                _dbContext.SaveChanges();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
     
 }

@@ -10,6 +10,7 @@ namespace QuateVio.Areas.User.Data
         List<Order> GetOrdersList(string userId);
         bool NewOrder(Order order);
         bool NewOrderItems(List<OrderDetail> orderItems);
+        bool DeleteOrder(Order order);
 
     }
 }

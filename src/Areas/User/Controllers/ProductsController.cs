@@ -25,8 +25,10 @@ namespace QuateVio.Areas.User.Controllers
             var productViewModel = new UserProductViewModel
             {
                 Product = productDto,
-                Variation = productDto.ProductVariations.Take(1).FirstOrDefault()
+                Variation = productDto?.ProductVariations.Take(1).FirstOrDefault()
             };
+            if (productViewModel.Variation == null)
+                return View("Error");
             string UserRole = User.Identity.IsAuthenticated ? User.IsInRole("RetailUser") ? "RetailUser" : "WholeSaleUser" : "RetailUser";
             productViewModel.Variation.Price = User.Identity.IsAuthenticated ? productViewModel.Variation.GetPrice(UserRole) : productViewModel.Variation.RetailPrice;
             return View(productViewModel);

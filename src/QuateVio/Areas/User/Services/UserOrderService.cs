@@ -58,9 +58,11 @@ namespace QuateVio.Areas.User.Services
         }
         public bool NewOrder(string userId, AddressDto address, List<CartItemDto> cartItems, decimal total)
         {
+            bool Ordered = false;
+            Order order = null;
             try
             {
-                Order order = new Order()
+                order = new Order()
                 {
                     OrderId = "ORD-" + Guid.NewGuid().ToString(),
                     UserId = userId,
@@ -78,7 +80,7 @@ namespace QuateVio.Areas.User.Services
                     status = "Ordered"
                 };
 
-                bool Ordered = _order.NewOrder(order);
+                Ordered = _order.NewOrder(order);
                 if (Ordered)
                 {
                     List<OrderDetail> orderDetails = new List<OrderDetail>();
@@ -97,13 +99,16 @@ namespace QuateVio.Areas.User.Services
                         orderDetails.Add(orderDetail);
                     }
 
-                    _order.NewOrderItems(orderDetails);
-
+                    Ordered = _order.NewOrderItems(orderDetails);
+                    if (!Ordered)
+                        _order.DeleteOrder(order);
                 }
-                return true;                
+                return Ordered;                
             }
             catch
             {
+                if (Ordered)
+                    _order.DeleteOrder(order);
                 return false;
             }
         }

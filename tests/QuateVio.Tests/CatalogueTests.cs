@@ -28,6 +28,8 @@ namespace QuateVio.Tests
             Db.Entry(brand).Reload();
             Assert.Equal("Acme Co", brand.BrandName);
             Assert.Equal("aW1hZ2Ugb2YgbmV3LkpQRw==", brand.ImageFileContent);
+            var brands = Admin(new BrandsController());
+            Assert.IsType<ViewResult>(brands.Edit(brand.BrandId, null, Bind<Brand>(brands, "BrandId=" + brand.BrandId + "&BrandName=")));
 
             Admin(new BrandsController()).Delete(brand.BrandId);
             Assert.Empty(Db.Brands.AsNoTracking());
@@ -46,6 +48,8 @@ namespace QuateVio.Tests
 
             Admin(new CategoriesController()).Edit(category.CategoryId, null, new Category { CategoryId = category.CategoryId, CategoryName = "Tops" });
             Assert.Equal("Tops", Db.Categories.AsNoTracking().Single().CategoryName);
+            categories = Admin(new CategoriesController());
+            Assert.IsType<ViewResult>(categories.Edit(category.CategoryId, null, Bind<Category>(categories, "CategoryId=" + category.CategoryId + "&CategoryName=")));
 
             Admin(new CategoriesController()).Delete(category.CategoryId);
             Assert.Empty(Db.Categories.AsNoTracking());
@@ -119,6 +123,8 @@ namespace QuateVio.Tests
             tee.ProductDescription = "Linen";
             Admin(new ProductsController()).Edit(tee.ProductId, null, tee);
             Assert.Equal("Linen", Db.Products.AsNoTracking().Single(p => p.ProductId == tee.ProductId).ProductDescription);
+            products = Admin(new ProductsController());
+            Assert.IsType<ViewResult>(products.Edit(tee.ProductId, null, Bind<Product>(products, "ProductId=" + tee.ProductId + "&ProductName=Tee&ProductDescription=&UnitId=1&BrandId=BRD-Acme")));
             Assert.IsType<ViewResult>(Admin(new ProductsController()).Details(tee.ProductId));
 
             Admin(new ProductsController()).Delete(tee.ProductId);
@@ -166,18 +172,37 @@ namespace QuateVio.Tests
             small.RetailPrice = 12;
             Admin(new VariationsController()).Edit(small.ProductVariationId, small);
             Assert.Equal(12, Db.ProductVariations.AsNoTracking().Single(v => v.ProductVariationId == small.ProductVariationId).RetailPrice);
+            variations = Admin(new VariationsController());
+            var wrong = Bind<ProductVariation>(variations, "ProductVariationId=" + small.ProductVariationId + "&ProductId=PRD-Tee&ProductVariationName=Size&ProductVariationValue=S&RetailPrice=abc&WholeSalePrice=8&Quantity=5");
+            Assert.IsType<ViewResult>(variations.Edit(small.ProductVariationId, wrong));
 
             var list = (PartialViewResult)Admin(new VariationsController()).Delete(small.ProductVariationId, "PRD-Tee");
             Assert.Equal("M", ((List<ProductVariation>)list.Model).Single().ProductVariationValue);
 
             variations = Admin(new VariationsController());
-            variations.Create(Bind<ProductVariation>(variations, "ProductId=PRD-Tee&ProductVariationName=&ProductVariationValue=L&RetailPrice=abc"));
+            var back = (RedirectToRouteResult)variations.Create(Bind<ProductVariation>(variations, "ProductId=PRD-Tee&ProductVariationName=&ProductVariationValue=L&RetailPrice=abc"));
             var index = Admin(new VariationsController());
             index.TempData = variations.TempData;
-            var form = (ViewResult)index.Index(null);
+            var form = (ViewResult)index.Index((string)back.RouteValues["id"]);
+            Assert.Equal("M", ((List<ProductVariation>)form.ViewBag.variationList).Single().ProductVariationValue);
             Assert.Equal("L", ((ProductVariation)form.Model).ProductVariationValue);
             Assert.Equal("please enter a variation name", Error(form.ViewData.ModelState, "ProductVariationName"));
             Assert.Single(Db.ProductVariations);
+
+            // shown once: the page and its image form keep nothing for the next visit
+            var upload = Admin(new ImagesController());
+            upload.TempData = index.TempData;
+            upload.ImageUpload_Partial("PRD-Tee");
+            var next = new NextRequest();
+            index.TempData.Save(index.ControllerContext, next);
+            Assert.Empty(next.TempData);
+        }
+
+        class NextRequest : ITempDataProvider
+        {
+            public IDictionary<string, object> TempData;
+            public IDictionary<string, object> LoadTempData(ControllerContext context) => TempData;
+            public void SaveTempData(ControllerContext context, IDictionary<string, object> values) { TempData = values; }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
@@ -54,6 +55,20 @@ namespace QuateVio.Tests
                 filter.OnAuthorization(context);
 
             Assert.Equal(reached, context.Result == null);
+        }
+
+        [Fact]
+        public void PostsThatChangeDataCheckTheAntiForgeryToken()
+        {
+            var readOnly = new[] { "Index", "Search", "GetVariationDetails", "Login", "LogOff" };
+            var posts = typeof(AdminController).Assembly.GetTypes().SelectMany(t => t.GetMethods()).Where(m => m.IsDefined(typeof(HttpPostAttribute), false) && !readOnly.Contains(m.Name)).ToList();
+            Assert.Equal(26, posts.Count);
+            foreach (var post in posts)
+            {
+                var controller = Admin((Controller)Activator.CreateInstance(post.DeclaringType));
+                var action = new ReflectedActionDescriptor(post, post.Name, new ReflectedControllerDescriptor(post.DeclaringType));
+                Assert.Single(FilterProviders.Providers.GetFilters(controller.ControllerContext, action).Select(f => f.Instance).OfType<ValidateAntiForgeryTokenAttribute>());
+            }
         }
     }
 }

@@ -34,6 +34,7 @@ namespace QuateVio.Areas.Property.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Customize(NewItemViewmodel model)
         {
             if (!String.IsNullOrEmpty(model.Item))

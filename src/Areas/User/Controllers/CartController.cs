@@ -42,6 +42,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult AddToCart(FormCollection collection)
         {
             int quantity = int.Parse(collection["cartQty"]);
@@ -69,6 +70,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult UpdateCartItem(int id, int quantity, int row)
         {
             userInfo();
@@ -92,6 +94,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCartItem(int id)
         {
             userInfo();

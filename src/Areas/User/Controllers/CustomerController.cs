@@ -29,6 +29,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Address(Dto.ShoppingCart.AddressDto AddressDto, string ReturnUrl)
         {
             if (ModelState.IsValid)
@@ -43,6 +44,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteAddress(int Id)
         {
             bool IsDeleted = false;

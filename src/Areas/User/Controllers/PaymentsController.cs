@@ -26,6 +26,7 @@ namespace QuateVio.Areas.User.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SelectAddress(int id)
         {
             string userId = User.Identity.GetUserId();

@@ -29,6 +29,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Create(HttpPostedFileBase imgFile, Brand brand)
         {
             try
@@ -100,6 +101,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Edit(string id, HttpPostedFileBase imgFile, Brand brand)
         {
             try
@@ -141,10 +143,11 @@ namespace QuateVio.Areas.Property.Controllers.Products
                     }
 
                     _dbContext.SaveChanges();
+                    return RedirectToAction("Edit", new { id = brand.BrandId });
                 }
 
 
-                return RedirectToAction("Edit", new { id = brand.BrandId });
+                return View(brand);
             }
             catch
             {
@@ -154,6 +157,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
 
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
 
         public ActionResult Delete(string id)
         {

@@ -25,6 +25,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 			return View(category);
 		}
 
+		[ValidateAntiForgeryToken]
 		public ActionResult Create(HttpPostedFileBase imgFile, Category category) {
 
 			try {
@@ -79,6 +80,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		}
 
 		[HttpPost]
+		[ValidateAntiForgeryToken]
 		public ActionResult Edit(string id, HttpPostedFileBase imgFile, Category category) {
 
 			try {
@@ -110,10 +112,11 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 					} else {
 						return Content("No such product : " + category.CategoryName);
 					}
+					return RedirectToAction("Edit", new { id = category.CategoryId });
 
 
 				}
-				return RedirectToAction("Edit", new { id = category.CategoryId });
+				return View(category);
 			} catch {
 				return View();
 			}
@@ -121,6 +124,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		}
 
 		[HttpPost]
+		[ValidateAntiForgeryToken]
 		public ActionResult Delete(string id) {
 
 			if(ModelState.IsValid) {

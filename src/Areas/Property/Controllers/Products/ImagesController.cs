@@ -30,7 +30,6 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 
 		public ActionResult ImageUpload_Partial(string id) {
 			ViewData = (ViewDataDictionary)TempData["ViewData"] ?? null;
-			TempData.Keep();
 
 			var image = new ProductImage();
 			image.ProductId = id;
@@ -38,6 +37,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		}
 
 		[HttpPost]
+		[ValidateAntiForgeryToken]
 		
 		public ActionResult ImageUpload_Partial(string id, IList<HttpPostedFileBase> imgFiles) {
 
@@ -93,6 +93,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		}
 
 		[HttpPost]
+		[ValidateAntiForgeryToken]
 		public ActionResult Delete(int id) {
 
 			try {

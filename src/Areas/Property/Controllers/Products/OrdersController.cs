@@ -60,6 +60,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		}
 
 		[HttpPost]
+		[ValidateAntiForgeryToken]
 		public ActionResult UpdateStatus(FormCollection collection) {
 			try {
 

@@ -49,6 +49,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         // POST: /Product/Create
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Create(HttpPostedFileBase imgFile, Product product)
         {
             try
@@ -112,6 +113,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         // POST: /Products/Edit/5
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Edit(string id, HttpPostedFileBase imgFile, Product product)
         {
             try
@@ -152,8 +154,9 @@ namespace QuateVio.Areas.Property.Controllers.Products
                         return Content("No such product : "+ product.ProductName);
                     }
                     _dbContext.SaveChanges();
+                    return RedirectToAction("Edit", new { id = product.ProductId });
                 }
-                return RedirectToAction("Edit", new { id = product.ProductId });
+                return View(product);
             }
             catch
             {
@@ -165,6 +168,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         // POST: /Products/Delete/5
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(string id)
         {
             if (ModelState.IsValid)
@@ -198,6 +202,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
             return View(Model);
         }
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult CategMap(FormCollection formCollection)
         {
             string productId = formCollection["Product.ProductId"].ToString();
@@ -209,6 +214,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
             return RedirectToAction("CategMap", new { id = productId });
         }
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCategMap(string ProductId, string CategoryId)
         {
             if (ModelState.IsValid)

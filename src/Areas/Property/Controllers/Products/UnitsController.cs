@@ -38,6 +38,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
 
         // POST: Admin/Unit/Create
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Create(Unit unit)
         {
             try
@@ -77,6 +78,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
 
         // POST: Admin/Unit/Edit/5
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Edit(int id, Unit unit)
         {
             try
@@ -104,6 +106,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
 
         // POST: Admin/Unit/Delete/5
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             try

@@ -23,7 +23,6 @@ namespace QuateVio.Areas.Property.Controllers.Products
             var model = (ProductVariation)data;
 
             ViewData = (ViewDataDictionary)TempData["ViewData"] ?? new ViewDataDictionary();
-            TempData.Keep();
 
             ViewBag.variationList = _dbContext.ProductVariations.Where(v => v.ProductId == id).ToList();
 
@@ -31,6 +30,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Create(ProductVariation variation)
         {
             try
@@ -54,7 +54,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
                 }
                 TempData["variation"] = variation;
                 TempData["viewdata"] = ViewData;
-                return RedirectToAction("Index");
+                return RedirectToAction("Index", new { id = variation.ProductId });
             }
             catch (Exception ex)
             {
@@ -71,6 +71,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
 
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Edit(int id, ProductVariation variation)
         {
             try
@@ -92,8 +93,9 @@ namespace QuateVio.Areas.Property.Controllers.Products
                     {
                         return Content("No such existing variation,create a new one ");
                     }
+                    return RedirectToAction("Index", new { id = variation.ProductId });
                 }
-                return RedirectToAction("Index", new { id = variation.ProductId });
+                return View(variation);
             }
             catch
             {
@@ -102,6 +104,7 @@ namespace QuateVio.Areas.Property.Controllers.Products
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id, string productId)
         {
             try

@@ -13,8 +13,7 @@ namespace QuateVio.Areas.User.Data
         public Order GetOrder(string userId, string orderId)
         {
             var orders = GetOrdersList(userId);
-            var ord = orders.Where(o => o.OrderId == orderId).FirstOrDefault();
-            return ord;
+            return orders.Where(o => o.OrderId == orderId).FirstOrDefault();
         }
 
         public List<OrderDetail> GetOrderDetailList(string orderId, string userId)
@@ -22,8 +21,7 @@ namespace QuateVio.Areas.User.Data
             var orders = GetOrdersList(userId);
             if (orders.Any(o => o.OrderId == orderId))
             {
-                var items = _dbContext.OrderDetails.Where(o => o.OrderId == orderId).ToList();
-                return items;
+                return _dbContext.OrderDetails.Where(o => o.OrderId == orderId).ToList();
             }
             return null;
             
@@ -31,8 +29,7 @@ namespace QuateVio.Areas.User.Data
 
         public List<Order> GetOrdersList(string userId)
         {
-            var x = _dbContext.Orders.Where(o => o.UserId == userId).OrderByDescending(o => o.OrderDate).ToList();
-            return x;
+            return _dbContext.Orders.Where(o => o.UserId == userId).OrderByDescending(o => o.OrderDate).ToList();
         }
 
         public bool NewOrder(Order order)

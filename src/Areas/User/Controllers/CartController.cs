@@ -33,7 +33,7 @@ namespace QuateVio.Areas.User.Controllers
                     : null;
                 cartItem.Price =
                     User.Identity.IsAuthenticated ? cartItem.Product.GetPrice(role) : cartItem.Product.RetailPrice;
-                ViewBag.subtotal += cartItem.Price * (decimal)cartItem.Quantity;
+                ViewBag.subtotal += cartItem.Price * cartItem.Quantity;
             }
 
             ViewBag.tax = (ViewBag.subtotal * 18) / 100;

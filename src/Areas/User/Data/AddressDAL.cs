@@ -31,8 +31,7 @@ namespace QuateVio.Areas.User.Data
             }
             else
             {
-                var newUserAddress = address;
-                _dbContext.UserAddress.Add(newUserAddress);
+                _dbContext.UserAddress.Add(address);
                 _dbContext.SaveChanges();
                 return true;
             }

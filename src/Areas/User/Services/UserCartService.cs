@@ -28,7 +28,7 @@ namespace QuateVio.Areas.User.Services
                    .ForPath(c => c.Product.variationId, name => name.MapFrom(src => src.ProductVariationId))
                    .ForPath(c => c.Product.Variation, name => name.MapFrom(src => src.ProductVariationInfo.ProductVariationName + ":" + src.ProductVariationInfo.ProductVariationValue))
                    .ForPath(c => c.Product.RetailPrice, name => name.MapFrom(src => src.ProductVariationInfo.RetailPrice))
-                   .ForPath(c => c.Product.WholeSalePrice, name => name.MapFrom(src => src.ProductVariationInfo.WholeSalePrice)); ;
+                   .ForPath(c => c.Product.WholeSalePrice, name => name.MapFrom(src => src.ProductVariationInfo.WholeSalePrice));
             });
         }
 

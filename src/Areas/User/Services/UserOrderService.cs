@@ -94,7 +94,7 @@ namespace QuateVio.Areas.User.Services
                             BuyingPrice = (float)item.Price,
                             BuyingQuantity = item.Quantity,
                             ImageFileContent = item.Product.ImageFileContent,
-                            ProductVariation = (variation.ProductVariationName+" | "+ variation.ProductVariationValue).ToLowerInvariant().ToString()
+                            ProductVariation = (variation.ProductVariationName+" | "+ variation.ProductVariationValue).ToLowerInvariant()
                         };
                         orderDetails.Add(orderDetail);
                     }

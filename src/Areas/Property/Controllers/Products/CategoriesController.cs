@@ -19,7 +19,7 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 		public ActionResult Index() {
 
 			Category category = (Category)TempData["category"] ?? new Category();
-			ViewData = (ViewDataDictionary)TempData["ViewData"] ?? null;
+			ViewData = (ViewDataDictionary)TempData["ViewData"];
 			
 			ViewBag.categoryList = _dbContext.Categories.ToList();
 			return View(category);

@@ -22,14 +22,14 @@ namespace QuateVio.Areas.Property.Controllers.Products {
 
 		[ChildActionOnly]
 		public ActionResult ImageList_Partial(string id) {
-			ViewData = (ViewDataDictionary)TempData["ViewData"] ?? null;
+			ViewData = (ViewDataDictionary)TempData["ViewData"];
 
 			var imageList = _dbContext.ProductImages.Where(i => i.ProductId == id).ToList();
 			return PartialView(imageList);
 		}
 
 		public ActionResult ImageUpload_Partial(string id) {
-			ViewData = (ViewDataDictionary)TempData["ViewData"] ?? null;
+			ViewData = (ViewDataDictionary)TempData["ViewData"];
 
 			var image = new ProductImage();
 			image.ProductId = id;

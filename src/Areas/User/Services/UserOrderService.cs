@@ -77,7 +77,7 @@ namespace QuateVio.Areas.User.Services
                     Landmark = address.Landmark,
                     Locality = address.Locality,
                     AlternateMobileNumber = address.AlternateMobileNumber,
-                    status = "Ordered"
+                    status = Order.Ordered
                 };
 
                 Ordered = _order.NewOrder(order);
